@@ -212,7 +212,7 @@ public class TimeHelper {
     /// </summary>
     /// <param name="delay"></param>
     /// <param name="fun"></param>
-    public static void Timer(float delay, FunHandle fun)
+    public static void Timer(float delay, FunHandle fun = null)
     {
         if (timer < delay)
         {
