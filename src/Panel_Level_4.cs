@@ -35,6 +35,7 @@ public class Panel_Level_4 : Panel_Level_Base {
     public override void OnEnter()
     {
         base.OnEnter();
+        Panel_Start.CURRENTLEVEL = 4;
 
         // Without a saved key the best-score digits keep whatever sprites the scene set.
         if (PlayerPrefs.HasKey("MaxScore"))

@@ -133,12 +133,12 @@ public class PlayerController : MonoBehaviour
                     drumAnimation.PlayStrike();                
                 break;
 
-            // Release resets to -1 so the struck sprite is not reapplied; without a drum the code
-            // stays 7.
+            // Release resets to -1 so the struck sprite is not reapplied, and so that a release is
+            // never judged as a move, with or without a drum.
             case 7:
+                this.InputIndex = -1;
                 if (drumAnimation == null) return;
                     drumAnimation.PlayNoStrike();
-                this.InputIndex = -1;
                 break;
         }
     }
