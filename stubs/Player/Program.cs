@@ -19,6 +19,7 @@ static class Program
 
     static void Main(string[] args)
     {
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Scene.Load(args.Length > 0 ? args[0] : "GameRoot");
         var pending = new List<(float time, string[] words)>();
         string line;
