@@ -145,7 +145,7 @@ namespace UnityEngine
         void OnAfterDeserialize();
     }
 
-    /// <summary>Fills public fields that are not [NonSerialized]; lists, arrays and nested objects too.</summary>
+    /// <summary>Fills public fields that are not [NonSerialized]: strings, lists and nested objects.</summary>
     public static class JsonUtility
     {
         public static T FromJson<T>(string json)
@@ -158,18 +158,10 @@ namespace UnityEngine
         {
             if (json.ValueKind == JsonValueKind.Null) return null;
             if (type == typeof(string)) return json.GetString();
-            if (type.IsEnum) return Enum.ToObject(type, json.GetInt32());
-            if (type.IsPrimitive) return Convert.ChangeType(json.GetRawText(), type, CultureInfo.InvariantCulture);
-            if (type.IsArray || typeof(IList).IsAssignableFrom(type))
+            if (typeof(IList).IsAssignableFrom(type))
             {
-                Type item = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
-                object[] items = json.EnumerateArray().Select(element => Read(element, item)).ToArray();
-                IList list = type.IsArray ? Array.CreateInstance(item, items.Length) : (IList)Activator.CreateInstance(type);
-                for (int i = 0; i < items.Length; i++)
-                {
-                    if (type.IsArray) list[i] = items[i];
-                    else list.Add(items[i]);
-                }
+                var list = (IList)Activator.CreateInstance(type);
+                foreach (JsonElement element in json.EnumerateArray()) list.Add(Read(element, type.GetGenericArguments()[0]));
                 return list;
             }
             object target = Activator.CreateInstance(type, true);

@@ -26,8 +26,6 @@ namespace UnityEngine
         /// <summary>Takes effect at the end of the frame.</summary>
         public static void Destroy(Object obj) => Engine.Destroy(obj);
 
-        public static GameObject Instantiate(GameObject original) => Instantiate(original, null);
-
         /// <summary>
         /// Copies the whole hierarchy: new scripts with their fields copied, and references that
         /// point inside the original hierarchy pointing at the copies.
@@ -37,9 +35,8 @@ namespace UnityEngine
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject copy = GameObject.Copy(original, parent, map);
             copy.name = original.name + "(Clone)";
-            if (parent == null) Engine.roots.Add(copy);
             foreach (Component component in map.Values.OfType<Component>()) Remap(component, map);
-            Engine.Log($"{copy.name} created" + (parent == null ? "" : " under " + parent.gameObject.name));
+            Engine.Log($"{copy.name} created under {parent.gameObject.name}");
             return copy;
         }
 
