@@ -106,20 +106,13 @@ namespace UnityEngine
             if (!doomed.Contains(obj)) doomed.Add(obj);
         }
 
+        /// <summary>The scripts destroy whole objects only: the object leaves the scene with its children.</summary>
         static void Remove(Object obj)
         {
-            if (obj.Gone) return;
-            if (obj is GameObject go)
-            {
-                if (go.InScene) Log(go.name + " destroyed");
-                go.transform.Detach();
-                foreach (GameObject part in All(go)) part.destroyed = true;
-            }
-            else if (obj is Component component)
-            {
-                component.gameObject.components.Remove(component);
-            }
-            obj.destroyed = true;
+            if (obj.Gone || !(obj is GameObject go)) return;
+            if (go.InScene) Log(go.name + " destroyed");
+            go.transform.Detach();
+            foreach (GameObject part in All(go)) part.destroyed = true;
         }
 
         static IEnumerable<GameObject> All(GameObject go) => new[] { go }.Concat(go.transform.children.SelectMany(child => All(child.gameObject)));
