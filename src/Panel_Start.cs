@@ -26,7 +26,11 @@ public class Panel_Start : BasePanel
         audioSource.clip = audioClip;
         audioSource.Play();
 
-        AudioListener = FindObjectOfType<AudioListener>();
+        // BackHome enters again while the listener may be hidden, and a hidden one is not found.
+        if (AudioListener == null)
+        {
+            AudioListener = FindObjectOfType<AudioListener>();
+        }
     }
 
     public override void OnPause()

@@ -30,14 +30,15 @@ public class JobTests
     }
 
     [Fact]
-    public void ChangeAudioState_HidesTheListenerSoNothingIsHeardAndShowsItAgain()
+    public void ChangeAudioState_HidesTheListenerSoNothingIsHeardAndShowsItAgainAfterBackHome()
     {
-        string output = Run("0.5 click Panel_Start.ChangeAudioState\n1 click Panel_Start.StoryMode\n2 click Panel_Level_1.Close\n"
-            + "2.5 click Panel_Start.ChangeAudioState\n3 key Return\n3.5 dump\n");
+        string output = Run("0.5 click Panel_Start.ChangeAudioState\n1 key Space\n15 click Panel_Lost.BackHome\n"
+            + "16 click Panel_Start.ChangeAudioState\n17 key Space\n17.5 dump\n");
         Assert.Contains("0.50 OpenAudio hidden\n0.50 CloseAudio shown\n0.50 Audio Listener hidden\n", output);
-        Assert.Contains("1.00 Main Camera plays Level1Music (nothing is heard: no active AudioListener)\n", output);
-        Assert.Contains("2.50 OpenAudio shown\n2.50 CloseAudio hidden\n2.50 Audio Listener shown\n", output);
-        Assert.Contains("3.02 Main Camera plays Level4Music\n", output);
+        Assert.Contains("1.02 Main Camera plays Level1Music (nothing is heard: no active AudioListener)\n", output);
+        Assert.Contains("16.00 OpenAudio shown\n16.00 CloseAudio hidden\n16.00 Audio Listener shown\n", output);
+        Assert.Contains("17.02 Main Camera plays Level1Music\n", output);
+        Assert.DoesNotContain("error", output);
     }
 
     [Fact]
