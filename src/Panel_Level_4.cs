@@ -313,7 +313,8 @@ public class Panel_Level_4 : Panel_Level_Base {
             lastRandom = currentRandom;
             return currentRandom;
         }
-        return -1;
+        // The call above drew until the draw differed from the last one, and left it in currentRandom.
+        return currentRandom;
     }
 
     /// <summary>
@@ -328,6 +329,12 @@ public class Panel_Level_4 : Panel_Level_Base {
             //判断动作是否相同
             if (thisActionTime != actionTime)
             {
+                // A step that opens before the last one was settled at 0.37 s settles it here.
+                if (thisActionTime != 0 && !isDetectionIsPass)
+                {
+                    if (!isPass) Damage();
+                    playerController.InputIndex = -1;
+                }
                 thisActionTime = actionTime;
                 AddScore();
                 isDetectionIsPass = false;

@@ -126,6 +126,16 @@ public class JobTests
         Assert.Equal(36.00f, At(output, "Panel_Level_4(Clone) destroyed"));
     }
 
+    [Fact]
+    public void Level4_StepsLessThanTheirWindowApartAreEachJudged()
+    {
+        // The first miss is spent with the cheat on. From 28.125 s (29.15 s here) steps are 0.225 s
+        // apart: the right keys pass them up to 30.6 s, 30.825 s is missed, and 31.05 s opening loses.
+        string output = Run("1 key Return\n2 key M\n28.98 key W\n29 key M\n29.2 key W\n29.43 key S\n29.66 key A\n29.88 key D\n"
+            + "30.1 key W\n30.33 key S\n30.55 key A\n30.78 key D\n31.01 key W\n31.23 key S\n31.45 key W\n31.68 key S\n33 dump\n");
+        Assert.InRange(At(output, "Lost_Image shown"), 32.06f, 32.1f);
+    }
+
     [Theory]
     [InlineData("1 key Space\n", "Panel_Lost", 1)]
     [InlineData("1 key Return\n", "Panel_Lost2", 4)]
