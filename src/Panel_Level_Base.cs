@@ -15,7 +15,7 @@ public abstract class Panel_Level_Base : BasePanel {
     public RoleAnimation Leader;
     RoleAnimation[] roleAnimations;
     protected bool isLost;
-    AudioSource audioSorce;
+    AudioSource audioSource;
     public AudioClip LevelAudioClip;
 
     bool isInitAudioClip;
@@ -90,9 +90,9 @@ public abstract class Panel_Level_Base : BasePanel {
     protected void Start()
     {
         GetAllNpcs();
-        audioSorce = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<AudioSource>();
-        audioSorce.clip = LevelAudioClip;
-        audioSorce.Play();
+        audioSource = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<AudioSource>();
+        audioSource.clip = LevelAudioClip;
+        audioSource.Play();
         isInitAudioClip = true;
         TimeHelper.timer = 0;
     }

@@ -16,7 +16,7 @@ public class Panel_Start : BasePanel
     AudioSource audioSource;
     public AudioClip audioClip;
 
-    bool isOpenAuido = true;
+    bool isOpenAudio = true;
     bool isOpenInput = true;
 
     public override void OnEnter()
@@ -72,9 +72,9 @@ public class Panel_Start : BasePanel
 
     public void ChangeAudioState()
     {
-        if (isOpenAuido)
+        if (isOpenAudio)
         {
-            isOpenAuido = !isOpenAuido;
+            isOpenAudio = !isOpenAudio;
             OpenAudio.SetActive(false);
             CloseAudio.SetActive(true);
             // Turning off the listener's GameObject mutes all sound in the scene, not just this
@@ -83,7 +83,7 @@ public class Panel_Start : BasePanel
         }
         else
         {
-            isOpenAuido = !isOpenAuido;
+            isOpenAudio = !isOpenAudio;
             OpenAudio.SetActive(true);
             CloseAudio.SetActive(false);
             AudioListener.gameObject.SetActive(true);

@@ -42,7 +42,7 @@ public class PlayerController : MonoBehaviour
 	void Update ()
     {
         DetectionInput();
-        ShowAnimaton();
+        ShowAnimation();
     }
 
     void CheckDouble()
@@ -98,7 +98,7 @@ public class PlayerController : MonoBehaviour
             return;
         }
     }
-    void ShowAnimaton()
+    void ShowAnimation()
     {
         // Runs every frame, so the sprite for the current code is reapplied until the code
         // changes.
@@ -149,7 +149,7 @@ public class PlayerController : MonoBehaviour
     public void PlayIdleState()
     {
         inputIndex = 5;
-        ShowAnimaton();
+        ShowAnimation();
     }
 
 }
