@@ -29,10 +29,10 @@ public class Rainning : MonoBehaviour
     {
         // A new gap is drawn every frame, so drops come 0.2-0.5 seconds apart, tending toward
         // shorter gaps.
-        float randomSheJu = Random.Range(0.2f, 0.5f);
+        float randomInterval = Random.Range(0.2f, 0.5f);
 
         timer += Time.deltaTime;
-        if (timer >= randomSheJu)
+        if (timer >= randomInterval)
         {
             // Drops are parented to this object, so they move with it.
             Instantiate(rain, pos_Self);

@@ -27,10 +27,10 @@ public class Snowing : MonoBehaviour
     {
         // The gap is redrawn every frame within 0.3-1.2 seconds, which biases flakes toward
         // shorter intervals.
-        float randomSheJu = Random.Range(0.3f, 1.2f);
+        float randomInterval = Random.Range(0.3f, 1.2f);
 
         timer += Time.deltaTime;
-        if (timer >= randomSheJu)
+        if (timer >= randomInterval)
         {
             Instantiate(snow, pos_Self);
             timer = 0;
