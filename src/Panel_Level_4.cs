@@ -417,7 +417,7 @@ public class Panel_Level_4 : Panel_Level_Base {
     void UpdateMaxScoreImage(int score)
     {
         //个位
-        if ((score) % 10 != 0)
+        if (score % 10 != 0)
         {
             ShowOnesPlaceToMaxScore(score % 10);
         }
@@ -431,7 +431,7 @@ public class Panel_Level_4 : Panel_Level_Base {
         else ShowTensPlaceToMaxScore(0);
 
         //百位
-        if (((score / 100) % 10) != 0)
+        if ((score / 100) % 10 != 0)
         {
             ShowHundredsPlaceToMaxScore((score / 100) % 10);
         }

@@ -27,8 +27,7 @@ public class UIPanelInfo : ISerializationCallbackReceiver
     public void OnAfterDeserialize()
     {
         // Throws if the string names no UIPanelType; the match is case-sensitive.
-        UIPanelType panelType = (UIPanelType)Enum.Parse(typeof(UIPanelType), panelTypeString);
-        this.panelType = panelType;
+        panelType = (UIPanelType)Enum.Parse(typeof(UIPanelType), panelTypeString);
     }
 
     /// <summary>
