@@ -80,7 +80,7 @@ public class Panel_Level_1 : Panel_Level_Base
             playerController.PlayIdleState();
         }
 
-        // Cues are 1.2 seconds apart. The NPC repeats each leader phrase 4.8 seconds later, e.g.
+        // Cues are 1.2 (0.6 s) apart. The NPC repeats each leader phrase 4.8 (2.4 s) later, e.g.
         // leader 1,2,3,4 at 48.2-51.8, then NPC 1,2,3,4 at 53.0-56.6; the NPC's last cue also
         // calls ShowEffects.
         if (isUpdateNPCAnimation(56.6f, 4))

@@ -80,7 +80,7 @@ public class Panel_Level_4 : Panel_Level_Base {
         // This level's check does not halve times, so 31.5f here means 31.5 s.
         TimeHelper.Timer(40);
 
-        // Pass comes 3.5 s after the idle reset at 32 s.
+        // Pass comes 3 s after the idle reset at 32 s.
         if (TimeHelper.timer >= 35f)
         {
             PassLevel();

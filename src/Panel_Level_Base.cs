@@ -21,9 +21,6 @@ public abstract class Panel_Level_Base : BasePanel {
     bool isInitAudioClip;
     protected bool isCheat = false;
     protected bool gameOver = false;
-    /// <summary>
-    /// Player reaction time.
-    /// </summary>
     protected int step = 0;
     protected int delayReactionTime = 0;                                        //玩家反应时间
     public GameObject LeftHint;

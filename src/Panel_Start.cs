@@ -94,9 +94,9 @@ public class Panel_Start : BasePanel
     {
         if (isRestartGame)
         {
-            // Runs on a timer rather than at once, so the level opens on a later tick. The flag is
-            // cleared only when the timer fires, so every Update until then can start another
-            // timer.
+            // Runs on the shared timer rather than at once, so the level opens on a later tick.
+            // Each Update adds to that one timer, and the callback clears the flag, so the level
+            // opens once.
             TimeHelper.Timer(0.0005f, () =>
             {
                 StoryMode();
